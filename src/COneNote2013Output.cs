@@ -371,7 +371,7 @@ namespace OneNote2013
                     if (!bSuccess)
                     {
                         onenote = new OneNote2013.OneNoteAPI.API();
-                        frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, true, false);
+                        frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, false, false);
                     }
                 }
 

@@ -243,6 +243,7 @@ namespace OneNote2013.FormObjects
         _insertAtCursor = true;
         _insertInUnfiled = false;
         _promptForPage = false;
+        _insertInNewPage = false;
         return false;
       }
 
