@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using OneNote2013.OneNoteAPI;
 using System.Drawing.Imaging;
+using System.IO;
 #endregion Using Directives
 namespace OneNote2013.FormObjects
 {
@@ -83,11 +84,11 @@ namespace OneNote2013.FormObjects
             // swaps the icons.
             var image = new ImageList();
 
-            image.Images.Add(Image.FromFile(_packagePath + "\\OpenNoteBook.ico"));
-            image.Images.Add(Image.FromFile(_packagePath + "\\NoteBook.ico"));
-            image.Images.Add(Image.FromFile(_packagePath + "\\SectionGroup.ico"));
-            image.Images.Add(Image.FromFile(_packagePath + "\\Section.ico"));
-            image.Images.Add(Image.FromFile(_packagePath + "\\Page.ico"));
+            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "OpenNoteBook.ico")));
+            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "NoteBook.ico")));
+            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "SectionGroup.ico")));
+            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "Section.ico")));
+            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "Page.ico")));
             treeView1.ImageList = image;
 
             foreach (var note in _notebooks.Notebooks)
