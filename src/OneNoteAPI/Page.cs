@@ -97,7 +97,7 @@ namespace OneNote2013.OneNoteAPI
         /// <param name="imagePath">location of the image</param>
         public bool AddPictureAtEnd(string imagePath)
         {
-            var doc = GetContent();
+            var doc = GetContent(_oneNoteXmlApi, _id);
             doc.DocumentElement.AppendChild(CreateImageOutline(doc, imagePath));
             _oneNoteXmlApi.UpdatePageContent(doc.OuterXml);
             return true;
@@ -110,7 +110,7 @@ namespace OneNote2013.OneNoteAPI
         /// <returns>false when the page has no cursor</returns>
         public bool AddPictureAtCursor(string imagePath)
         {
-            var doc = GetContent();
+            var doc = GetContent(_oneNoteXmlApi, _id);
             var namespaceManager = new XmlNamespaceManager(doc.NameTable);
             namespaceManager.AddNamespace("one", COneNote2013Output.OneNoteNamespace);
 
@@ -120,9 +120,7 @@ namespace OneNote2013.OneNoteAPI
                 return false;
             }
 
-            var oe = doc.CreateElement("one", "OE", COneNote2013Output.OneNoteNamespace);
-            oe.AppendChild(CreateImage(doc, imagePath));
-            cursor.ParentNode.InsertAfter(oe, cursor);
+            cursor.ParentNode.InsertAfter(CreateImageParagraph(doc, imagePath), cursor);
             _oneNoteXmlApi.UpdatePageContent(doc.OuterXml);
             return true;
         }
@@ -132,10 +130,10 @@ namespace OneNote2013.OneNoteAPI
         /// <summary>
         /// The page as stored, with its content and the selected marks
         /// </summary>
-        private XmlDocument GetContent()
+        internal static XmlDocument GetContent(Microsoft.Office.Interop.OneNote.Application oneNoteApi, string pageId)
         {
             string xml;
-            _oneNoteXmlApi.GetPageContent(_id, out xml, PageInfo.piSelection);
+            oneNoteApi.GetPageContent(pageId, out xml, PageInfo.piSelection);
             var doc = new XmlDocument();
             doc.LoadXml(xml);
             return doc;
@@ -148,11 +146,19 @@ namespace OneNote2013.OneNoteAPI
         {
             var outline = doc.CreateElement("one", "Outline", COneNote2013Output.OneNoteNamespace);
             var children = doc.CreateElement("one", "OEChildren", COneNote2013Output.OneNoteNamespace);
-            var oe = doc.CreateElement("one", "OE", COneNote2013Output.OneNoteNamespace);
-            oe.AppendChild(CreateImage(doc, imagePath));
-            children.AppendChild(oe);
+            children.AppendChild(CreateImageParagraph(doc, imagePath));
             outline.AppendChild(children);
             return outline;
+        }
+
+        /// <summary>
+        /// A paragraph holding the image
+        /// </summary>
+        private static XmlElement CreateImageParagraph(XmlDocument doc, string imagePath)
+        {
+            var oe = doc.CreateElement("one", "OE", COneNote2013Output.OneNoteNamespace);
+            oe.AppendChild(CreateImage(doc, imagePath));
+            return oe;
         }
 
         /// <summary>

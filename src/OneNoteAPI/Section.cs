@@ -1,5 +1,4 @@
 using System.Xml;
-using Microsoft.Office.Interop.OneNote;
 using System.Collections.Generic;
 
 namespace OneNote2013.OneNoteAPI
@@ -76,7 +75,7 @@ namespace OneNote2013.OneNoteAPI
             doc.LoadXml(xml);
 
             var namespaceManager = new XmlNamespaceManager(doc.NameTable);
-            namespaceManager.AddNamespace("one", "http://schemas.microsoft.com/office/onenote/2013/onenote");
+            namespaceManager.AddNamespace("one", COneNote2013Output.OneNoteNamespace);
 
             XmlNode node = doc.SelectSingleNode("/one:Section", namespaceManager);
             _isCurrentlyViewed = false;
@@ -135,11 +134,7 @@ namespace OneNote2013.OneNoteAPI
             string pageId;
             _oneNoteXmlApi.CreateNewPage(_id, out pageId);
 
-            string xml;
-            _oneNoteXmlApi.GetPageContent(pageId, out xml, PageInfo.piSelection);
-            var doc = new XmlDocument();
-            doc.LoadXml(xml);
-
+            var doc = Page.GetContent(_oneNoteXmlApi, pageId);
             var title = doc.CreateElement("one", "Title", COneNote2013Output.OneNoteNamespace);
             var oe = doc.CreateElement("one", "OE", COneNote2013Output.OneNoteNamespace);
             var text = doc.CreateElement("one", "T", COneNote2013Output.OneNoteNamespace);

@@ -65,7 +65,7 @@ namespace OneNote2013.OneNoteAPI
             doc.LoadXml(xml);
 
             var namespaceManager = new XmlNamespaceManager(doc.NameTable);
-            namespaceManager.AddNamespace("one", "http://schemas.microsoft.com/office/onenote/2013/onenote");
+            namespaceManager.AddNamespace("one", COneNote2013Output.OneNoteNamespace);
 
             XmlNode node = doc.SelectSingleNode("/one:SectionGroup", namespaceManager);
             //Read Attributes
