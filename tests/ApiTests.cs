@@ -49,7 +49,7 @@ namespace OneNote2013.Tests
             Assert.Equal("Snag1", api.PageInsertedOn);
             var store = _harness.Store();
             Assert.Equal("Unfiled Notes", Harness.Find(store, "Page", "Snag1").ParentNode.Attributes["name"].Value);
-            Assert.Equal(0, Harness.Find(store, "Page", "Weekly review").GetElementsByTagName("Image", Harness.OneNoteNamespace).Count);
+            Assert.Equal(0, Harness.Images(Harness.Find(store, "Page", "Weekly review")));
         }
 
         [Fact]

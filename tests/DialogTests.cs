@@ -14,7 +14,17 @@ namespace OneNote2013.Tests
 
         private int ImagesOn(string page)
         {
-            return Harness.Find(_harness.Store(), "Page", page).GetElementsByTagName("Image", Harness.OneNoteNamespace).Count;
+            return Harness.Images(Harness.Find(_harness.Store(), "Page", page));
+        }
+
+        /// <summary>
+        /// Saves Ideas as the section that every new page goes into
+        /// </summary>
+        private static void RememberIdeas()
+        {
+            OneNoteSettings.AlwaysInSection = true;
+            OneNoteSettings.SectionId = "{6F1A2C30-0005-4E55-9C6B-1A2B3C4D5E01}";
+            OneNoteSettings.WriteXmlSettings();
         }
 
         [Fact]
@@ -77,9 +87,7 @@ namespace OneNote2013.Tests
         [Fact]
         public void NewPageInTheSavedSectionAsksOnlyForTheTitle()
         {
-            OneNoteSettings.AlwaysInSection = true;
-            OneNoteSettings.SectionId = "{6F1A2C30-0005-4E55-9C6B-1A2B3C4D5E01}";
-            OneNoteSettings.WriteXmlSettings();
+            RememberIdeas();
 
             _harness.Run("2", form => Harness.Title(form, "Sketch"));
 
@@ -112,9 +120,7 @@ namespace OneNote2013.Tests
         [Fact]
         public void ANotesApplicationErrorIsDecodedIntoItsMessage()
         {
-            OneNoteSettings.AlwaysInSection = true;
-            OneNoteSettings.SectionId = "{6F1A2C30-0005-4E55-9C6B-1A2B3C4D5E01}";
-            OneNoteSettings.WriteXmlSettings();
+            RememberIdeas();
 
             var printed = _harness.Run("2", form =>
             {

@@ -139,6 +139,14 @@ namespace OneNote2013.Tests
             return null;
         }
 
+        /// <summary>
+        /// How many images the element holds
+        /// </summary>
+        public static int Images(XmlElement element)
+        {
+            return element.GetElementsByTagName("Image", OneNoteNamespace).Count;
+        }
+
         public static T Get<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];

@@ -12,11 +12,6 @@ namespace OneNote2013.Tests
     {
         private readonly Harness _harness = new Harness();
 
-        private static int Images(XmlElement element)
-        {
-            return element.GetElementsByTagName("Image", Harness.OneNoteNamespace).Count;
-        }
-
         [Fact]
         public void MenuListsTheFiveItems()
         {
@@ -55,7 +50,7 @@ namespace OneNote2013.Tests
             var page = Harness.Find(_harness.Store(), "Page", "Weekly review");
             var paragraphs = page.GetElementsByTagName("OE", Harness.OneNoteNamespace);
             Assert.Equal("Action items", paragraphs[2].InnerText);
-            Assert.Equal(1, Images((XmlElement)paragraphs[3]));
+            Assert.Equal(1, Harness.Images((XmlElement)paragraphs[3]));
             Assert.Equal("Next steps", paragraphs[4].InnerText);
         }
 
@@ -67,7 +62,7 @@ namespace OneNote2013.Tests
             Assert.Equal("", _harness.Run("0"));
 
             Assert.Equal(new[] { "Problem Inserting Image" }, _harness.Windows);
-            Assert.Equal(0, Images(_harness.Store().DocumentElement));
+            Assert.Equal(0, Harness.Images(_harness.Store().DocumentElement));
         }
 
         [Fact]
