@@ -24,7 +24,7 @@ namespace OneNote2013.Tests
             Assert.Contains("<InsertAtCursor>True</InsertAtCursor>", File.ReadAllText(SettingsFile));
 
             OneNoteSettings.SelectPromptForPage();
-            OneNoteSettings.SectionName = "Ideas";
+            OneNoteSettings.SectionName = "R&D <Ideas>";
             OneNoteSettings.WriteXmlSettings();
             OneNoteSettings.SelectInsertAtCursor();
             OneNoteSettings.SectionName = "";
@@ -32,7 +32,7 @@ namespace OneNote2013.Tests
 
             Assert.True(OneNoteSettings.PromptForPage);
             Assert.False(OneNoteSettings.InsertAtCursor);
-            Assert.Equal("Ideas", OneNoteSettings.SectionName);
+            Assert.Equal("R&D <Ideas>", OneNoteSettings.SectionName);
         }
 
         [Theory]
@@ -49,6 +49,18 @@ namespace OneNote2013.Tests
             Assert.True(OneNoteSettings.InsertAtCursor);
             Assert.False(OneNoteSettings.InsertInUnfiled || OneNoteSettings.InsertInNewPage);
             Assert.Single(Regex.Matches(File.ReadAllText(SettingsFile), ">True<"));
+        }
+
+        [Fact]
+        public void AMalformedFileIsReportedAndRewritten()
+        {
+            Directory.CreateDirectory(_harness.PreferencesDir);
+            File.WriteAllText(SettingsFile, "<output_config>\n<InsertInUnfiled>True</InsertInUnfiled>\n<SectionName>A</Sect");
+
+            _harness.Drive(OneNoteSettings.ReadXmlSettings);
+
+            Assert.Single(_harness.Windows);
+            Assert.Contains("<InsertInUnfiled>True</InsertInUnfiled>", File.ReadAllText(SettingsFile));
         }
     }
 }

@@ -149,10 +149,11 @@ namespace OneNote2013.FormObjects
       // Counts placement elements whose text is True. Each one clears the other flags, so the last
       // one wins, but two of them make n = 2 and trigger the reset below.
       ushort n = 0;
+      XmlTextReader xmlConfig = null;
 
       try
       {
-        var xmlConfig = new XmlTextReader(_preferenceDirectory + File);
+        xmlConfig = new XmlTextReader(_preferenceDirectory + File);
         // DTDs are ignored and no external resources are resolved while reading.
         xmlConfig.DtdProcessing = DtdProcessing.Ignore;
         xmlConfig.XmlResolver = null;
@@ -216,10 +217,10 @@ namespace OneNote2013.FormObjects
                 _alwaysInSection = xmlConfig.ReadInnerXml() == "True";
                 break;
               case "SectionName":
-                _sectionName = xmlConfig.ReadInnerXml();
+                _sectionName = xmlConfig.ReadElementContentAsString();
                 break;
               case "SectionId":
-                _sectionId = xmlConfig.ReadInnerXml();
+                _sectionId = xmlConfig.ReadElementContentAsString();
                 break;
             }
           }
@@ -229,6 +230,9 @@ namespace OneNote2013.FormObjects
       }
       catch (Exception e)
       {
+        // Closed first, so that the caller can rewrite the file.
+        if (xmlConfig != null)
+          xmlConfig.Close();
         MessageBox.Show(e.Message);
         // A parse failure keeps whatever values were read before it and makes the caller rewrite
         // the file.
