@@ -363,13 +363,14 @@ namespace OneNote2013
                 IntPtr hwnd = _snagit == null ? IntPtr.Zero : (IntPtr)_snagit.TopLevelHWnd;
                 // The selector is shown again until the user either confirms or cancels; any other
                 // result rebuilds the notebook tree from a fresh API instance and a new form, so a
-                // stale hierarchy is not reused. The replaced form is not disposed here.
+                // stale hierarchy is not reused. The replaced form is disposed first.
                 while (resModeless != DialogResult.OK && resModeless != System.Windows.Forms.DialogResult.Cancel)
                 {
                     resModeless = frmModeless.ShowDialog(new Win32HWndWrapper(hwnd));
                     bSuccess = resModeless == DialogResult.OK;
                     if (!bSuccess)
                     {
+                        frmModeless.Dispose();
                         onenote = new OneNote2013.OneNoteAPI.API();
                         frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, false, false);
                     }
@@ -401,6 +402,7 @@ namespace OneNote2013
                 bSuccess = resModeless == DialogResult.OK;
                 if (!bSuccess)
                 {
+                    frmModeless.Dispose();
                     onenote = new OneNote2013.OneNoteAPI.API();
                     frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, true, false);
                 }

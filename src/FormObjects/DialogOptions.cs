@@ -102,6 +102,7 @@ namespace OneNote2013.FormObjects
 
       OneNoteSettings.WriteXmlSettings();
 
+      DialogResult = DialogResult.OK;
       Close();
     }
 

@@ -82,13 +82,14 @@ namespace OneNote2013.FormObjects
             // The order of adding sets the indices that TreeObject nodes refer to: 0 open
             // notebook, 1 notebook, 2 section group, 3 section, 4 page. Reordering these lines
             // swaps the icons.
-            var image = new ImageList();
+            components = new Container();
+            var image = new ImageList(components);
 
-            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "OpenNoteBook.ico")));
-            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "NoteBook.ico")));
-            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "SectionGroup.ico")));
-            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "Section.ico")));
-            image.Images.Add(Image.FromFile(Path.Combine(_packagePath, "Page.ico")));
+            image.Images.Add(new Icon(Path.Combine(_packagePath, "OpenNoteBook.ico")));
+            image.Images.Add(new Icon(Path.Combine(_packagePath, "NoteBook.ico")));
+            image.Images.Add(new Icon(Path.Combine(_packagePath, "SectionGroup.ico")));
+            image.Images.Add(new Icon(Path.Combine(_packagePath, "Section.ico")));
+            image.Images.Add(new Icon(Path.Combine(_packagePath, "Page.ico")));
             treeView1.ImageList = image;
 
             foreach (var note in _notebooks.Notebooks)
@@ -174,7 +175,7 @@ namespace OneNote2013.FormObjects
                 if (_selectPage)
                 {
                     //paste only (page as heading)
-                    if (((TreeObject)treeView1.SelectedNode).ObjectType == "page")
+                    if (treeView1.SelectedNode != null && ((TreeObject)treeView1.SelectedNode).ObjectType == "page")
                     {
                         // PageName is set before the insert, so it holds the name even when the
                         // insert fails.
@@ -201,7 +202,7 @@ namespace OneNote2013.FormObjects
                 else
                 {
                     //Paste and can select section
-                    if (((TreeObject)treeView1.SelectedNode).ObjectType == "section")
+                    if (treeView1.SelectedNode != null && ((TreeObject)treeView1.SelectedNode).ObjectType == "section")
                     {
                         // Name and id are set before any branch. The caller can read them in
                         // returnSection mode, and also after the title dialog is cancelled.
@@ -229,7 +230,8 @@ namespace OneNote2013.FormObjects
                             if (page.ShowDialog() == DialogResult.OK)
                             {
                                 _pageName = page.PageName;
-                                DialogResult =((Section)((TreeObject)treeView1.SelectedNode).Item).AddImageOnNewPage(page.PageName, _picturePath)
+                                page.Dispose();
+                                DialogResult =((Section)((TreeObject)treeView1.SelectedNode).Item).AddImageOnNewPage(_pageName, _picturePath)
                                         ? DialogResult.OK
                                         : DialogResult.No;
 
