@@ -54,7 +54,7 @@ namespace OneNote2013
         {
             // The id values must match the cases in SelectOutputMenuItem, which dispatches on them
             // as strings.
-            string sMenu = "<menu> " +
+            return "<menu> " +
                             "<menuitem label=\"" + Resources.MenuSendToCursor + "\" id=\"0\" /> " +
                             "<menuitem label=\"" + Resources.MenuSendToUnfiled + "\" id=\"1\"  /> " +
                             "<menuitem label=\"" + Resources.MenuSendToNewPage + "\" id=\"2\"  /> " +
@@ -62,7 +62,6 @@ namespace OneNote2013
                             "<menuseparator /> " +
                             "<menuitem label=\"" + Resources.MenuOptions + "\" id=\"4\" />" +
                             "</menu>";
-            return sMenu;
         }
 
         [ComVisible(true)]
@@ -258,13 +257,10 @@ namespace OneNote2013
         {
             // The package and preference folders come from the host and are kept for later; until
             // this runs both are empty strings.
-            IComponentCategoryPreferences iPrefs = ((IComponentCategoryPreferences)prefs);
+            IComponentCategoryPreferences iPrefs = (IComponentCategoryPreferences)prefs;
 
-            string dirPackage = iPrefs.PackageDir;
-            string dirPrefs = iPrefs.PreferencesDir;
-
-            _dirPackage = dirPackage;
-            _dirPrefs = dirPrefs;
+            _dirPackage = iPrefs.PackageDir;
+            _dirPrefs = iPrefs.PreferencesDir;
         }
 
         private bool InsertAtCursor()
@@ -355,8 +351,8 @@ namespace OneNote2013
             }
             else
             {
-                DialogResult resModeless = System.Windows.Forms.DialogResult.None;
-                SelectorForm frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, false, false);
+                DialogResult resSelector = System.Windows.Forms.DialogResult.None;
+                SelectorForm frmSelector = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, false, false);
 
                 // Starts as false so a cancelled selector reports failure and no toaster is shown.
                 bSuccess = false;
@@ -364,20 +360,20 @@ namespace OneNote2013
                 // The selector is shown again until the user either confirms or cancels; any other
                 // result rebuilds the notebook tree from a fresh API instance and a new form, so a
                 // stale hierarchy is not reused. The replaced form is disposed first.
-                while (resModeless != DialogResult.OK && resModeless != System.Windows.Forms.DialogResult.Cancel)
+                while (resSelector != DialogResult.OK && resSelector != System.Windows.Forms.DialogResult.Cancel)
                 {
-                    resModeless = frmModeless.ShowDialog(new Win32HWndWrapper(hwnd));
-                    bSuccess = resModeless == DialogResult.OK;
+                    resSelector = frmSelector.ShowDialog(new Win32HWndWrapper(hwnd));
+                    bSuccess = resSelector == DialogResult.OK;
                     if (!bSuccess)
                     {
-                        frmModeless.Dispose();
+                        frmSelector.Dispose();
                         onenote = new OneNote2013.OneNoteAPI.API();
-                        frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, false, false);
+                        frmSelector = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, false, false);
                     }
                 }
 
-                _pageName = frmModeless.PageName;
-                frmModeless.Dispose();
+                _pageName = frmSelector.PageName;
+                frmSelector.Dispose();
             }
 
             File.Delete(imagePath);
@@ -389,27 +385,27 @@ namespace OneNote2013
         {
             OneNote2013.OneNoteAPI.API onenote = new OneNote2013.OneNoteAPI.API();
             var imagePath = SaveScreenCapture();
-            DialogResult resModeless = System.Windows.Forms.DialogResult.None;
-            SelectorForm frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, true, false);
+            DialogResult resSelector = System.Windows.Forms.DialogResult.None;
+            SelectorForm frmSelector = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, true, false);
 
             bool bSuccess = false;
             IntPtr hwnd = _snagit == null ? IntPtr.Zero : (IntPtr)_snagit.TopLevelHWnd;
             // Same loop as in the new-page path: repeat until OK or Cancel, rebuilding the API and
             // selector on any other result so the notebook list is re-read.
-            while (resModeless != DialogResult.OK && resModeless != System.Windows.Forms.DialogResult.Cancel)
+            while (resSelector != DialogResult.OK && resSelector != System.Windows.Forms.DialogResult.Cancel)
             {
-                resModeless = frmModeless.ShowDialog(new Win32HWndWrapper(hwnd));
-                bSuccess = resModeless == DialogResult.OK;
+                resSelector = frmSelector.ShowDialog(new Win32HWndWrapper(hwnd));
+                bSuccess = resSelector == DialogResult.OK;
                 if (!bSuccess)
                 {
-                    frmModeless.Dispose();
+                    frmSelector.Dispose();
                     onenote = new OneNote2013.OneNoteAPI.API();
-                    frmModeless = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, true, false);
+                    frmSelector = new SelectorForm(onenote.Notebooks, imagePath, this._dirPackage, true, false);
                 }
             }
 
-            _pageName = frmModeless.PageName;
-            frmModeless.Dispose();
+            _pageName = frmSelector.PageName;
+            frmSelector.Dispose();
             File.Delete(imagePath);
 
             return bSuccess;
