@@ -78,12 +78,12 @@ namespace OneNote2013.FormObjects
 
     public static void ReadXmlSettings()
     {
-      var fail = false;
+      var readOk = false;
       if (Directory.Exists(PreferenceDirectory) && System.IO.File.Exists(_preferenceDirectory + File))
-        fail = Read();
+        readOk = Read();
       // Read returns true only when the file parsed and exactly one placement was True; otherwise,
       // including when there is no file, the current values are written back out.
-      if (!fail)
+      if (!readOk)
         WriteXmlSettings();
     }
 
@@ -127,11 +127,11 @@ namespace OneNote2013.FormObjects
         xmlConfig.WriteEndElement();
 
         xmlConfig.WriteStartElement("SectionName");
-        xmlConfig.WriteString(Convert.ToString(_sectionName));
+        xmlConfig.WriteString(_sectionName);
         xmlConfig.WriteEndElement();
 
         xmlConfig.WriteStartElement("SectionId");
-        xmlConfig.WriteString(Convert.ToString(_sectionId));
+        xmlConfig.WriteString(_sectionId);
         xmlConfig.WriteEndElement();
 
         xmlConfig.WriteEndElement();
