@@ -66,7 +66,7 @@ namespace OneNote2013.FormObjects
             InitializeComponent();
         }
 
-        private void PageSelectorForm_Load(object sender, EventArgs e)
+        private void SelectorForm_Load(object sender, EventArgs e)
         {
             // The second check overrides the first, so returnSection hides the "always here" box
             // even in section mode. Keep this order.
@@ -224,13 +224,13 @@ namespace OneNote2013.FormObjects
                             }
 
                             //add pages to section
-                            var page = new PageTitle();
+                            var pageTitleForm = new PageTitle();
                             // Cancelling the title dialog leaves this form open so the user can
                             // pick again. The title dialog is disposed either way.
-                            if (page.ShowDialog() == DialogResult.OK)
+                            if (pageTitleForm.ShowDialog() == DialogResult.OK)
                             {
-                                _pageName = page.PageName;
-                                page.Dispose();
+                                _pageName = pageTitleForm.PageName;
+                                pageTitleForm.Dispose();
                                 DialogResult =((Section)((TreeObject)treeView1.SelectedNode).Item).AddImageOnNewPage(_pageName, _picturePath)
                                         ? DialogResult.OK
                                         : DialogResult.No;
@@ -242,7 +242,7 @@ namespace OneNote2013.FormObjects
                                 }
                                 Close();
                             }
-                            page.Dispose();
+                            pageTitleForm.Dispose();
                         }
                         else
                         {
@@ -266,89 +266,89 @@ namespace OneNote2013.FormObjects
                 // yields "80042014". Some codes share a message: 8004200a with 80042005, and
                 // 80042018 with 80042011. 8004200e and 8004201c put their code into the report
                 // text.
-                switch ((ex.Message.Substring(ex.Message.Length - 8).ToLower()))
+                switch (ex.Message.Substring(ex.Message.Length - 8).ToLower())
                 {
-                    case ("80042002"):
+                    case "80042002":
                         MessageBox.Show(Properties.Resources.ErrorCreatingSectionBody,
                             Properties.Resources.ErrorCreatingSectionHeader);
                         break;
-                    case ("80042003"):
+                    case "80042003":
                         MessageBox.Show(Properties.Resources.ErrorOpeningSectionBody,
                             Properties.Resources.ErrorOpeningSectionHeader);
                         break;
-                    case ("80042004"):
+                    case "80042004":
                         MessageBox.Show(Properties.Resources.ErrorSectionDoesNotExistBody,
                             Properties.Resources.ErrorSectionDoesNotExistHeader);
                         break;
-                    case ("80042005"):
+                    case "80042005":
                         MessageBox.Show(Properties.Resources.ErrorPageDoesNotExistBody,
                             Properties.Resources.ErrorPageDoesNotExistHeader);
                         break;
-                    case ("80042006"):
+                    case "80042006":
                         MessageBox.Show(Properties.Resources.ErrorFileDoesNotExistBody,
                             Properties.Resources.ErrorFileDoesNotExistHeader);
                         break;
-                    case ("80042007"):
+                    case "80042007":
                         MessageBox.Show(Properties.Resources.ErrorInsertingImageBody,
                             Properties.Resources.ErrorInsertingImageHeader);
                         break;
-                    case ("8004200a"):
+                    case "8004200a":
                         MessageBox.Show(Properties.Resources.ErrorPageDoesNotExistBody,
                             Properties.Resources.ErrorPageDoesNotExistHeader);
                         break;
-                    case ("8004200b"):
+                    case "8004200b":
                         MessageBox.Show(Properties.Resources.ErrorSectionReadOnlyBody,
                             Properties.Resources.ErrorSectionReadOnlyHeader);
                         break;
-                    case ("8004200c"):
+                    case "8004200c":
                         MessageBox.Show(Properties.Resources.ErrorPageReadOnlyBody,
                             Properties.Resources.ErrorPageReadOnlyHeader);
                         break;
-                    case ("8004200d"):
+                    case "8004200d":
                         MessageBox.Show(Properties.Resources.ErrorInsertingOutlineBody,
                             Properties.Resources.ErrorInsertingOutlineHeader);
                         break;
-                    case ("8004200e"):
+                    case "8004200e":
                         MessageBox.Show(Properties.Resources.ErrorCodeReport + " (Error #0x8004200e)",
                             Properties.Resources.ErrorPageObjectDoesNotExist);
                         break;
-                    case ("80042011"):
+                    case "80042011":
                         MessageBox.Show(Properties.Resources.ErrorSectionGroupDoesNotExistBody,
                             Properties.Resources.ErrorSectionGroupDoesNotExistHeader);
                         break;
-                    case ("80042012"):
+                    case "80042012":
                         MessageBox.Show(Properties.Resources.ErrorPageSectionGroupDoesNotExistBody,
                             Properties.Resources.ErrorPageSectionGroupDoesNotExistHeader);
                         break;
-                    case ("80042013"):
+                    case "80042013":
                         MessageBox.Show(Properties.Resources.ErrorNoActiveSelectionBody,
                             Properties.Resources.ErrorNoActiveSelectionHeader);
                         break;
-                    case ("80042014"):
+                    case "80042014":
                         MessageBox.Show(Properties.Resources.SelectorForm_Please_select_a_new_page,
                             Properties.Resources.SelectorForm_Page_not_found);
                         break;
-                    case ("80042015"):
+                    case "80042015":
                         MessageBox.Show(Properties.Resources.ErrorNotebookDoesNotExistBody,
                             Properties.Resources.ErrorNotebookDoesNotExistHeader);
                         break;
-                    case ("80042016"):
+                    case "80042016":
                         MessageBox.Show(Properties.Resources.ErrorInsertingFileBody,
                             Properties.Resources.ErrorInsertingFileHeader);
                         break;
-                    case ("80042017"):
+                    case "80042017":
                         MessageBox.Show(Properties.Resources.ErrorInvalidNameBody,
                             Properties.Resources.ErrorInvalidNameHeader);
                         break;
-                    case ("80042018"):
+                    case "80042018":
                         MessageBox.Show(Properties.Resources.ErrorSectionGroupDoesNotExistBody,
                             Properties.Resources.ErrorSectionGroupDoesNotExistHeader);
                         break;
-                    case ("8004201b"):
+                    case "8004201b":
                         MessageBox.Show(Properties.Resources.ErrorSectionUnreachableBody,
                             Properties.Resources.ErrorSectionUnreachableHeader);
                         break;
-                    case ("8004201c"):
+                    case "8004201c":
                         MessageBox.Show(Properties.Resources.ErrorCodeReport + " (Error #0x8004201c)",
                             Properties.Resources.ErrorActionDisabled);
                         break;
@@ -435,7 +435,7 @@ namespace OneNote2013.FormObjects
             Name = "SelectorForm";
             ShowIcon = false;
             ShowInTaskbar = false;
-            Load += PageSelectorForm_Load;
+            Load += SelectorForm_Load;
             ResumeLayout(false);
             PerformLayout();
         }
