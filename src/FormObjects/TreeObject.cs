@@ -37,7 +37,7 @@ namespace OneNote2013.FormObjects
         /// <summary>
         /// Whether Node has an object
         /// </summary>
-        public bool ConatinsObject
+        public bool ContainsObject
         {
             get { return _obj != null; }
         }
