@@ -105,16 +105,16 @@ namespace OneNote2013.OneNoteAPI
             int i = 1;
             while(true)
             {
-                bool done = false;
+                bool nameTaken = false;
                 foreach(Page page in _notebooks.UnfiledNotes.Pages)
                 {
                     if (page.Name == "Snag" + i.ToString())
                     {
-                        done = true;
+                        nameTaken = true;
                         break;
                     }
                 }
-                if(!done)
+                if(!nameTaken)
                     break;
                 i++;
             }
