@@ -108,7 +108,7 @@ namespace OneNote2013.OneNoteAPI
             var namespaceManager = new XmlNamespaceManager(doc.NameTable);
             // The "one" prefix must map to this schema URI. XML in another namespace makes
             // SelectSingleNode return null, and the attribute loop then throws.
-            namespaceManager.AddNamespace("one", "http://schemas.microsoft.com/office/onenote/2013/onenote");
+            namespaceManager.AddNamespace("one", COneNote2013Output.OneNoteNamespace);
 
             XmlNode node = doc.SelectSingleNode("/one:Notebook", namespaceManager);
             // Only the presence of isCurrentlyViewed is checked, not its value.

@@ -61,7 +61,7 @@ namespace OneNote2013.OneNoteAPI
             }
 
             XmlNamespaceManager namespaceManager = new XmlNamespaceManager(doc.NameTable);
-            namespaceManager.AddNamespace("one", "http://schemas.microsoft.com/office/onenote/2013/onenote");
+            namespaceManager.AddNamespace("one", COneNote2013Output.OneNoteNamespace);
 
             //Get Location of Unfiled Notes
             string sNoteLoc;
